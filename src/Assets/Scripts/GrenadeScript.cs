@@ -28,7 +28,6 @@ public class GrenadeScript : MonoBehaviour
                 {
                     //Do damage to any alien in the vicinity
                     hitColliders[i].gameObject.GetComponent<AlienScript>().health -= 5f;
-                    player.gameObject.GetComponent<PlayerScriptTotal>().kills++;
                 }
             }
             //Destroy the grenade
