@@ -58,6 +58,8 @@ public class JobTests
         Assert.True(Player.transform.forward.x > 0.2f);
         Run("F");
         Assert.Equal(1f, Player.transform.forward.z, 3);
+        Run("D", 10);
+        Assert.True(Player.transform.position.x > 0.1f);
     }
 
     [Fact]

@@ -37,7 +37,7 @@ namespace UnityEngine
             builders[name] = build;
         }
 
-        //Every object of the scene goes, then the builder makes the new one
+        //Every object of the scene goes, Random starts again from its seed, then the builder makes the new scene
         public static void Load(string name)
         {
             objects.Clear();

@@ -32,7 +32,12 @@ namespace UnityEngine
         public float this[int i]
         {
             get => i == 0 ? x : i == 1 ? y : z;
-            set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
+            set
+            {
+                x = i == 0 ? value : x;
+                y = i == 1 ? value : y;
+                z = i == 2 ? value : z;
+            }
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);

@@ -97,14 +97,10 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
+        //This object's first, then the active children's, depth first
         public T GetComponentInChildren<T>() where T : Component
         {
-            var found = GetComponent<T>();
-            foreach (var child in transform.children.Where(c => c.gameObject.activeSelf))
-            {
-                found = found ?? child.GetComponentInChildren<T>();
-            }
-            return found;
+            return GetComponent<T>() ?? transform.children.Where(c => c.gameObject.activeSelf).Select(c => c.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
         }
     }
 

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class Rigidbody : Component
     {
-        public float drag, mass = 1f;
+        public float drag;
         public bool useGravity = true;
         public Vector3 velocity;
         Vector3 force;
@@ -17,11 +17,11 @@ namespace UnityEngine
             force = force + f;
         }
 
-        //Forces and gravity, drag, then a move undone on each axis that would enter a collider with no rigidbody;
+        //Forces (mass 1) and gravity, drag, then a move undone on each axis that would enter a collider with no rigidbody;
         //returns the colliders it so touched
         internal List<Collider> Step(float dt, List<Collider> statics)
         {
-            velocity = velocity + (force * (1f / mass) + (useGravity ? new Vector3(0f, -9.81f, 0f) : Vector3.zero)) * dt;
+            velocity = velocity + (force + (useGravity ? new Vector3(0f, -9.81f, 0f) : Vector3.zero)) * dt;
             velocity = velocity * (1f / (1f + drag * dt));
             force = Vector3.zero;
             var own = GetComponent<Collider>();
