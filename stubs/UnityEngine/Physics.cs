@@ -76,9 +76,10 @@ namespace UnityEngine
 
         internal static bool Overlap(Vector3 a, Vector3 size, Transform b)
         {
+            var centre = b.position;
             for (int i = 0; i < 3; i++)
             {
-                if (Math.Abs(a[i] - b.position[i]) * 2f >= size[i] + b.localScale[i])
+                if (Math.Abs(a[i] - centre[i]) * 2f >= size[i] + b.localScale[i])
                 {
                     return false;
                 }
@@ -94,10 +95,11 @@ namespace UnityEngine
             var touches = new HashSet<(Collider, Collider)>();
             foreach (var rb in Host.Live().Select(o => o.GetComponent<Rigidbody>()).Where(r => r))
             {
+                var own = rb.GetComponent<Collider>();
                 foreach (var c in rb.Step(dt, statics))
                 {
-                    touches.Add((rb.GetComponent<Collider>(), c));
-                    touches.Add((c, rb.GetComponent<Collider>()));
+                    touches.Add((own, c));
+                    touches.Add((c, own));
                 }
             }
             var now = new HashSet<(Collider, Collider)>();
