@@ -229,6 +229,11 @@ public class JobTests
         Assert.True(Player.transform.position.z < 0f);
         Assert.Contains("beam 0", Run(""));
         Assert.False(Program.laser.endEffect.enabled);
+        //The nearest of two aliens in the path ends the beam
+        Game();
+        NearestAlien().position = new Vector3(0f, 1f, 5.3f);
+        GameObject.FindGameObjectsWithTag("Alien").Last().transform.position = new Vector3(0f, 1f, 10.3f);
+        Assert.Contains("beam 4 ", Run("Y"));
     }
 
     [Fact]
@@ -283,10 +288,10 @@ public class JobTests
     {
         Game();
         var alien = OneAlien();
-        float z = alien.position.z;
+        alien.position = new Vector3(6f, 1f, 8f);
         Run("", 5);
-        Assert.True(alien.position.z < z);
-        Assert.Equal(-1f, alien.forward.z, 2);
+        Assert.True(alien.position.x < 6f && alien.position.z < 8f);
+        Assert.Equal(-0.8f, alien.forward.z, 2);
         alien.GetComponent<AlienScript>().health = 0f;
         Assert.Contains("Kills: 1", Run("", 2));
         Assert.False(alien);
@@ -336,6 +341,22 @@ public class JobTests
         far.position = new Vector3(0f, 1f, 250f);
         Run("");
         Assert.DoesNotContain(far.gameObject, Program.pointer.aliens);
+    }
+
+    [Fact]
+    public void MarkersLeaveWithTheirAliens()
+    {
+        Game();
+        var pointer = Program.pointer;
+        pointer.aliens[1].transform.position = new Vector3(0f, 1f, 250f);
+        Run("");
+        Assert.Equal(pointer.aliens.Count, pointer.panels.Count);
+        Assert.EndsWith("markers Health: 5 Distance: 9", Run(""));
+        var killed = pointer.aliens[0];
+        killed.GetComponent<AlienScript>().health = 0f;
+        Run("", 2);
+        Assert.DoesNotContain(killed, pointer.aliens);
+        Assert.Equal(pointer.aliens.Count, pointer.panels.Count);
     }
 
     [Fact]

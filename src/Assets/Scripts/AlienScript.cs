@@ -34,7 +34,7 @@ public class AlienScript : MonoBehaviour
         if (follow) //Follow the player
         {
             //Forward
-            transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - 1f * Time.deltaTime);
+            transform.position = transform.position + (player.position - transform.position).normalized * 1f * Time.deltaTime;
             //Keep inside the bounds
             if (transform.position.x > 500 || transform.position.x < -500 || transform.position.z > 500 || transform.position.z < -500 || transform.position.y < 0)
             {

@@ -117,6 +117,8 @@ public class LaserBeam : MonoBehaviour
 
         //Raycast from the gun to the length of the max length
         hits = Physics.RaycastAll(myTransform.position, myTransform.forward, maxLength);
+        //Farthest first, so the nearest hit sets the length
+        System.Array.Sort(hits, (a, b) => b.distance.CompareTo(a.distance));
 
         for (int i = 0; i < hits.Length; i++)
         {

@@ -19,6 +19,16 @@ public class Pointer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        //Drop killed aliens and their markers
+        for (int i = aliens.Count - 1; i >= 0; i--)
+        {
+            if (!aliens[i])
+            {
+                Destroy(panels[i].gameObject);
+                panels.RemoveAt(i);
+                aliens.RemoveAt(i);
+            }
+        }
         //Find all aliens that are seen
         foreach (GameObject alien in GameObject.FindGameObjectsWithTag("Alien"))
         {
@@ -51,8 +61,11 @@ public class Pointer : MonoBehaviour
                     panels.Remove(panels[aliens.IndexOf(alien)]);
                 }
             }
-            else
+            else if (aliens.Contains(alien))
             {
+                //Drop the marker with the alien out of view
+                Destroy(panels[aliens.IndexOf(alien)].gameObject);
+                panels.RemoveAt(aliens.IndexOf(alien));
                 aliens.Remove(alien);
             }
         }
