@@ -31,7 +31,7 @@ public class LaserBeam : MonoBehaviour
         lineRenderer = GetComponent<LineRenderer>();
         lineRenderer.startWidth = laserWidth; //Set the laser start to the width
         lineRenderer.endWidth = laserWidth; //Same for the end
-        offset = new Vector3(0f, 0f, 0f);
+        offset = Vector3.zero;
         if (endEffect)
         {
             endEffectTransform = endEffect.transform;

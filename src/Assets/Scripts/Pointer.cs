@@ -43,7 +43,7 @@ public class Pointer : MonoBehaviour
                 //Array math.
                 if (panels.Count < aliens.Count)
                 {
-                    RectTransform panelInstance = Instantiate(panelPrefab, new Vector2((player.WorldToViewportPoint(alien.transform.position).x * Screen.width) - 79f, (player.WorldToViewportPoint(alien.transform.position).y * Screen.height)), Quaternion.identity) as RectTransform;
+                    RectTransform panelInstance = Instantiate(panelPrefab, new Vector2((player.WorldToViewportPoint(alien.transform.position).x * Screen.width) - 79f, (player.WorldToViewportPoint(alien.transform.position).y * Screen.height)), Quaternion.identity);
                     panelInstance.transform.Rotate(180f, 180f, 0f);
                     panelInstance.transform.SetParent(canvas);
                     panelInstance.GetComponentInChildren<Text>().text = "Health: " + Mathf.Ceil(alien.GetComponent<AlienScript>().health).ToString() + "\nDistance: " + Mathf.Floor(Vector3.Distance(alien.transform.position, playerBody.position));

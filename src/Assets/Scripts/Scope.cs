@@ -52,7 +52,7 @@ public class Scope : MonoBehaviour
         {
             Camera.main.fieldOfView = 10;
             transform.localPosition = new Vector3(0.339f, -0.2f, -1f);
-            laser.transform.localPosition = new Vector3(0f, 0f, 0f);
+            laser.transform.localPosition = Vector3.zero;
             laserBeam.maxLength = 200;
             rotation.turnSpeed = 10;
             Panel.SetActive(true);
