@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-//Each job of design.md, through the scenes that example/ builds, frame by frame
+//Each job of the game, through the scenes that example/ builds, frame by frame
 public class JobTests
 {
     static PlayerScriptTotal Player => Program.player;

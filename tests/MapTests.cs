@@ -4,7 +4,7 @@ using Xunit;
 
 public class MapTests
 {
-    //Job 17: the ends and the middle of 0..10 land on 100..200
+    //The ends and the middle of 0..10 land on 100..200
     [Fact]
     public void MapsOneRangeOntoAnother()
     {
